@@ -232,6 +232,18 @@ public static class Program
         return theRadio;
     }
 
+    /// <summary>
+    /// A dialog object with its DialogManager and its panel, inactive until the dialog opens.
+    /// </summary>
+    private static DialogManager MakeDialog(string theName, string thePanelName)
+    {
+        GameObject theDialog = Make(theName);
+        DialogManager theManager = theDialog.AddComponent<DialogManager>();
+        theManager.itsPanel = ImageObject(thePanelName, theDialog);
+        theManager.itsPanel.SetActive(false);
+        return theManager;
+    }
+
     private static void BuildScene()
     {
         // The frame of a 7 board reaches 4.5 units from the centre; cells off the board wait below.
@@ -296,11 +308,9 @@ public static class Program
         theMasterController.itsQuitButton = MainButton("Quit", theCanvas, theMasterController.CommandQuit);
         theMasterController.itsGameField = theFieldController;
 
-        GameObject thePrefs = Make("PrefsDialog");
-        GameObject thePrefsPanel = Make("PrefsPanel", thePrefs, false);
-        thePrefsPanel.AddComponent<Image>();
-        DialogManager thePrefsDialog = thePrefs.AddComponent<DialogManager>();
-        thePrefsDialog.itsPanel = thePrefsPanel;
+        DialogManager thePrefsDialog = MakeDialog("PrefsDialog", "PrefsPanel");
+        GameObject thePrefs = thePrefsDialog.gameObject;
+        GameObject thePrefsPanel = thePrefsDialog.itsPanel;
         theMasterController.itsPrefsDialog = thePrefsDialog;
         thePrefs.AddComponent<PrefsManager>();
         thePrefs.AddComponent<PrefsSpriteSetup>();
@@ -331,11 +341,9 @@ public static class Program
         theScreenSize.itsPrefsKey = "UserPrefs_WinSize";
         MakeButton("CloseButton", thePrefsPanel, thePrefsDialog.CloseDialog);
 
-        GameObject theHelp = Make("HelpDialog");
-        GameObject theHelpPanel = Make("HelpPanel", theHelp, false);
-        theHelpPanel.AddComponent<Image>();
-        DialogManager theHelpDialog = theHelp.AddComponent<DialogManager>();
-        theHelpDialog.itsPanel = theHelpPanel;
+        DialogManager theHelpDialog = MakeDialog("HelpDialog", "HelpPanel");
+        GameObject theHelp = theHelpDialog.gameObject;
+        GameObject theHelpPanel = theHelpDialog.itsPanel;
         theMasterController.itsHelpDialog = theHelpDialog;
         HelpManager theHelpManager = theHelp.AddComponent<HelpManager>();
         theHelpManager.itsAlphaTexture = Blank("HelpTexture", 1024, 1024);

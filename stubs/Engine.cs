@@ -21,6 +21,7 @@ namespace UnityEngine
 
         internal static readonly List<Component> itsComponents = new List<Component>();
         private static readonly List<Routine> itsRoutines = new List<Routine>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> itsMethods = new Dictionary<(Type, string, int), MethodInfo>();
         private static bool isLoaded;
 
         /// <summary>
@@ -127,8 +128,12 @@ namespace UnityEngine
         /// </summary>
         internal static object Call(Component theTarget, string theName, object[] theArguments)
         {
-            MethodInfo theMethod = theTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == theName && m.GetParameters().Length == theArguments.Length);
+            (Type, string, int) theKey = (theTarget.GetType(), theName, theArguments.Length);
+            if (!itsMethods.TryGetValue(theKey, out MethodInfo theMethod))
+            {
+                itsMethods[theKey] = theMethod = theKey.Item1.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == theName && m.GetParameters().Length == theArguments.Length);
+            }
             return theMethod?.Invoke(theTarget, BindingFlags.DoNotWrapExceptions, null, theArguments, null);
         }
 
