@@ -112,8 +112,14 @@ public class AudioVolumeSettingSd : MonoBehaviour
 			yield return null;
 		}
 
-		// Short delay before saving and fading out the test loop.
+		// Short delay before saving and fading out the test loop; a change during it glides on.
 		yield return new WaitForSeconds(0.1f);
+
+		if (itsTargetPosition != itsCurrentPosition)
+		{
+			StartCoroutine("AudioTestSequence");
+			yield break;
+		}
 
 		itsAudioVolumeManager.SavePrefs();
 		isAudioTestOn = false;

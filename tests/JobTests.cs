@@ -125,6 +125,11 @@ public class JobTests
         Assert.Contains("slider: 1000", theOutput);
         Assert.Matches("loop on testloop\n(.*\n)*loop off testloop\n", theOutput);
         Assert.Contains("volume: 1.000", thePlayer.Run("wait 0.1", "show"));
+
+        // A change in the short delay after the glide ends still reaches the volume and is saved.
+        string theSlider = "slide " + PrefsPanel + "AudioVolumePanel/AudioVolumeSlider ";
+        Assert.Contains("volume: 0.149", thePlayer.Run(Player.Open, Prefs, theSlider + "200", "wait 0.25", theSlider + "600", "wait 1", "show"));
+        Assert.Contains("UserPrefs_AudioVolume=600", System.IO.File.ReadAllText(thePlayer.PrefsFile));
     }
 
     [Fact]
