@@ -117,7 +117,8 @@ public class JobTests
     public void VolumeGlidesToTheSliderWithTheTestLoopAndIsSaved()
     {
         using Player thePlayer = new Player();
-        string theOutput = thePlayer.Run(Player.Open, Prefs, "slide " + PrefsPanel + "AudioVolumePanel/AudioVolumeSlider 1000", "show", "wait 1", "show");
+        string theSlider = "slide " + PrefsPanel + "AudioVolumePanel/AudioVolumeSlider ";
+        string theOutput = thePlayer.Run(Player.Open, Prefs, theSlider + "1000", "show", "wait 1", "show");
 
         string[] theVolumes = theOutput.Split('\n').Where(l => l.StartsWith("volume: ")).ToArray();
         Assert.Equal("volume: 0.127", theVolumes[0]);
@@ -127,7 +128,6 @@ public class JobTests
         Assert.Contains("volume: 1.000", thePlayer.Run("wait 0.1", "show"));
 
         // A change in the short delay after the glide ends still reaches the volume and is saved.
-        string theSlider = "slide " + PrefsPanel + "AudioVolumePanel/AudioVolumeSlider ";
         Assert.Contains("volume: 0.149", thePlayer.Run(Player.Open, Prefs, theSlider + "200", "wait 0.25", theSlider + "600", "wait 1", "show"));
         Assert.Contains("UserPrefs_AudioVolume=600", System.IO.File.ReadAllText(thePlayer.PrefsFile));
     }
