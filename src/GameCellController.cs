@@ -184,7 +184,7 @@ public class GameCellController : MonoBehaviour
     /// <summary>
     /// True for an interior cell still marked; the board is clear when none return true.
     /// </summary>
-    public bool GetRain()
+    public bool GetRemain()
     {
         return itsActiveFlag && ! itsRimFlag && itsStatus==1;
     }

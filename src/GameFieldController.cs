@@ -136,7 +136,7 @@ public class GameFieldController : MonoBehaviour
 
         // クリアチェック
         for ( a = 0; a < itsPoolSize; ++a ){
-            if ( itsCellPool[a].GetRain() ){
+            if ( itsCellPool[a].GetRemain() ){
                 theCheck = false;
                 break;
             }
