@@ -22,42 +22,42 @@ public class FieldFrameController : MonoBehaviour
 
     private void Awake()
     {
-        Transform  itsTransform = this.transform;
+        Transform  theTransform = this.transform;
 
-        itsTransformUL = itsTransform.Find( "FrameUL" );
+        itsTransformUL = theTransform.Find( "FrameUL" );
         itsRendererUL  = itsTransformUL.GetComponent<SpriteRenderer>();
 
-        itsTransformUC = itsTransform.Find( "FrameUC" );
+        itsTransformUC = theTransform.Find( "FrameUC" );
         itsRendererUC  = itsTransformUC.GetComponent<SpriteRenderer>();
 
-        itsTransformUR = itsTransform.Find( "FrameUR" );
+        itsTransformUR = theTransform.Find( "FrameUR" );
         itsRendererUR  = itsTransformUR.GetComponent<SpriteRenderer>();
 
-        itsTransformCL = itsTransform.Find( "FrameCL" );
+        itsTransformCL = theTransform.Find( "FrameCL" );
         itsRendererCL  = itsTransformCL.GetComponent<SpriteRenderer>();
 
-        itsTransformCR = itsTransform.Find( "FrameCR" );
+        itsTransformCR = theTransform.Find( "FrameCR" );
         itsRendererCR  = itsTransformCR.GetComponent<SpriteRenderer>();
 
-        itsTransformDL = itsTransform.Find( "FrameDL" );
+        itsTransformDL = theTransform.Find( "FrameDL" );
         itsRendererDL  = itsTransformDL.GetComponent<SpriteRenderer>();
 
-        itsTransformDC = itsTransform.Find( "FrameDC" );
+        itsTransformDC = theTransform.Find( "FrameDC" );
         itsRendererDC  = itsTransformDC.GetComponent<SpriteRenderer>();
 
-        itsTransformDR = itsTransform.Find( "FrameDR" );
+        itsTransformDR = theTransform.Find( "FrameDR" );
         itsRendererDR  = itsTransformDR.GetComponent<SpriteRenderer>();
 
-        Sprite[]  itsSprite = GameSpriteProvider.GetFieldFrame();
+        Sprite[]  theSprite = GameSpriteProvider.GetFieldFrame();
 
-        itsRendererUL.sprite = itsSprite[0];
-        itsRendererUC.sprite = itsSprite[1];
-        itsRendererUR.sprite = itsSprite[2];
-        itsRendererCL.sprite = itsSprite[3];
-        itsRendererCR.sprite = itsSprite[4];
-        itsRendererDL.sprite = itsSprite[5];
-        itsRendererDC.sprite = itsSprite[6];
-        itsRendererDR.sprite = itsSprite[7];
+        itsRendererUL.sprite = theSprite[0];
+        itsRendererUC.sprite = theSprite[1];
+        itsRendererUR.sprite = theSprite[2];
+        itsRendererCL.sprite = theSprite[3];
+        itsRendererCR.sprite = theSprite[4];
+        itsRendererDL.sprite = theSprite[5];
+        itsRendererDC.sprite = theSprite[6];
+        itsRendererDR.sprite = theSprite[7];
     }
 
     /// <summary>
@@ -66,12 +66,12 @@ public class FieldFrameController : MonoBehaviour
     /// </summary>
     public void SetFrameSize( int theSize )
     {
-        int itsCarryOver = 7 - theSize;
+        int theCarryOver = 7 - theSize;
 
-        float theWallPosition     = 4.0f - 0.25f * itsCarryOver;
+        float theWallPosition     = 4.0f - 0.25f * theCarryOver;
         float theNegativePosition = -theWallPosition;
 
-        float theEdgeSize = 1.0f + 0.5f * itsCarryOver;
+        float theEdgeSize = 1.0f + 0.5f * theCarryOver;
 
         Vector2 vSquare = new Vector2( theEdgeSize, theEdgeSize );
         // The centre pieces stretch to the board size so the frame closes around any size.
