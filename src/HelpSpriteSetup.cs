@@ -10,7 +10,6 @@ public class HelpSpriteSetup : MonoBehaviour
 	{
 		Sprite[] buttons = DialogSpriteProvider.GetButtons();
 		Sprite[] labels = DialogSpriteProvider.GetTabLabel();
-		DialogSpriteProvider.GetFrame();
 		Sprite pageLine = DialogSpriteProvider.GetTabLine();
 
 		Transform panelTr = transform.Find("HelpPanel");
